@@ -190,6 +190,44 @@ public class StartScene : MonoBehaviour
 
     public void GetPistol()
     {
+        // As in GunStore.Get500Coins: Heyzap is the fallback when no Unity Ads video is ready, and
+        // its branch gives the pistol right after Show.
+        Heyzap.HZIncentivizedAd.Fetch();
+        if (Advertisement.IsReady("rewardedVideoZone"))
+        {
+            var options = new ShowOptions { resultCallback = HandleShowResult };
+            Advertisement.Show("rewardedVideoZone", options);
+        }
+        else if (Heyzap.HZIncentivizedAd.IsAvailable())
+        {
+            Heyzap.HZIncentivizedAd.Show();
+            HandleShowResult(ShowResult.Finished);
+        }
+        else
+        {
+            noadsLoadedPanel.gameObject.SetActive(true);
+        }
+    }
+
+    void HandleShowResult(ShowResult result)
+    {
+        // Only a finished video gives the pistol.
+        switch (result)
+        {
+            case ShowResult.Finished:
+                PlayerPrefs.SetInt("Pistol", 1);
+                congraPanel.gameObject.SetActive(true);
+                giftBtn.gameObject.SetActive(false);
+                break;
+
+            case ShowResult.Skipped:
+                skippedADPanel.gameObject.SetActive(true);
+                break;
+
+            case ShowResult.Failed:
+                Debug.LogError("The ad failed to be shown.");
+                break;
+        }
     }
 
     public void OkNoADloaded()

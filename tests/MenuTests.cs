@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -228,5 +229,40 @@ public class MenuTests : SceneTest
         Assert.Contains(intent.calls, c => c.Key == "setAction" && (string)c.Value[0] == "ACTION_SEND");
         Assert.Contains(intent.calls, c => c.Key == "putExtra" && (string)c.Value[0] == "EXTRA_SUBJECT" && (string)c.Value[1] == "Best Commando Shooting Game");
         Assert.Contains(intent.calls, c => c.Key == "putExtra" && (string)c.Value[0] == "EXTRA_TEXT" && ((string)c.Value[1]).EndsWith("id=com.example.commando.shooter"));
+    }
+
+    [Fact]
+    public void PistolGiftFollowsTheVideoOutcome()
+    {
+        OpenMenu();
+        menu.GetPistol();
+        Assert.True(menu.noadsLoadedPanel.activeSelf);
+        menu.OkNoADloaded();
+        Assert.False(menu.noadsLoadedPanel.activeSelf);
+
+        Advertisement.readyVideo = ShowResult.Skipped;
+        menu.GetPistol();
+        Assert.True(menu.skippedADPanel.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Pistol"));
+        menu.SkippedADPanel();
+        Assert.False(menu.skippedADPanel.activeSelf);
+
+        Advertisement.readyVideo = ShowResult.Finished;
+        menu.GetPistol();
+        Assert.Equal(1, PlayerPrefs.GetInt("Pistol"));
+        Assert.True(menu.congraPanel.activeSelf);
+        Assert.False(menu.giftBtn.activeSelf);
+        menu.GetPistolDone();
+        Assert.False(menu.congraPanel.activeSelf);
+    }
+
+    [Fact]
+    public void PistolGiftFallsBackToHeyzap()
+    {
+        OpenMenu();
+        Heyzap.HZIncentivizedAd.available = true;
+        menu.GetPistol();
+        Assert.Equal(1, PlayerPrefs.GetInt("Pistol"));
+        Assert.True(menu.congraPanel.activeSelf);
     }
 }
