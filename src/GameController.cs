@@ -85,8 +85,8 @@ public class GameController : MonoBehaviour
         
         txtEnemiesTotal.text = GameObject.FindGameObjectsWithTag("Flesh").Length.ToString();
 
-        // Levels above index 4 show the alert when the sniper has not been bought, but the alert
-        // is hidden again a few lines below.
+        alertPanel.gameObject.SetActive(false);
+        // Levels above index 4 show the alert when the sniper has not been bought.
         if (LevelController.levelSelected > 4 && PlayerPrefs.GetInt("Sniper") != 1)
         {
             alertPanel.gameObject.SetActive(true);
@@ -97,7 +97,6 @@ public class GameController : MonoBehaviour
         pausePanel.gameObject.SetActive(false);
         clearPanel.gameObject.SetActive(false);
         failPanel.gameObject.SetActive(false);
-        alertPanel.gameObject.SetActive(false);
         FailerFlag = false;
         scoreBool = false;
 
@@ -215,12 +214,10 @@ public class GameController : MonoBehaviour
             // level; replaying an older level leaves it as it is.
             if (LevelController.levelSelected == PlayerPrefs.GetInt("CurrentLevel"))
             {
-                LevelController.levelSelected++;
-                PlayerPrefs.SetInt("CurrentLevel", LevelController.levelSelected);
+                PlayerPrefs.SetInt("CurrentLevel", LevelController.levelSelected + 1);
             }
 
-            // Runs after the block above, so a first clear raises levelSelected by two overall
-            // while CurrentLevel goes up by one.
+            // After any clear, levelSelected is one past the cleared level.
             LevelController.levelSelected++;
             adCounter++;
         }
