@@ -53,8 +53,8 @@ public class WeaponHandler : MonoBehaviour {
             print("pistol");
             Pistol.GetComponent<WeaponBehavior>().haveWeapon = true;
 		}
-        // The key is spelled "Grenade", not the field name.
-        if (PlayerPrefs.GetInt("Grenade") == 1)
+        // The store saves a bought grenade under "GrenadePurchased".
+        if (PlayerPrefs.GetInt("GrenadePurchased") == 1)
             Garnade.GetComponent<WeaponBehavior>().haveWeapon = true;
 
         if (PlayerPrefs.GetInt("FlashLight") == 1)

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 17 to 20: a level, scene 4, through GameController.</summary>
+/// <summary>Jobs 17 to 21: a level, scene 4, through GameController and WeaponHandler.</summary>
 public class LevelTests : SceneTest
 {
     readonly Dictionary<string, GameObject> panels = new Dictionary<string, GameObject>();
@@ -141,5 +141,22 @@ public class LevelTests : SceneTest
             Assert.True(game == null);
         }
         Assert.True(ADManager.showInterstitial);
+    }
+
+    [Fact]
+    public void OwnedWeaponsIncludingTheStoreGrenadeAndAlwaysTheKnife()
+    {
+        OpenLevel(0);
+        PlayerPrefs.SetInt("AK47", 1);
+        PlayerPrefs.SetInt("GrenadePurchased", 1);
+        var handler = Add<WeaponHandler>("Weapons");
+        foreach (var field in typeof(WeaponHandler).GetFields())
+            if (field.FieldType == typeof(GameObject)) field.SetValue(handler, Add<WeaponBehavior>(field.Name).gameObject);
+        Host.Frame(0.05f);
+        Func<GameObject, bool> has = weapon => weapon.GetComponent<WeaponBehavior>().haveWeapon;
+        Assert.True(has(handler.Knife) && has(handler.AK47) && has(handler.Garnade));
+        Assert.False(has(handler.Sniper) || has(handler.Shotgun) || has(handler.M4));
+        Assert.False(handler.knifePickup.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Knife"));
     }
 }
