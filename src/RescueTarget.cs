@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
-/// Mission marker: blinks until the player comes within distance, then stops blinking and unparents
-/// itself and the civilians.
+/// Mission marker: blinks until the player comes within distance, then stops blinking, unparents
+/// itself and the civilians, and sends the civilians to the player.
 /// </summary>
 public class RescueTarget : MonoBehaviour {
 
@@ -102,6 +102,8 @@ public class RescueTarget : MonoBehaviour {
 				// Once detached, the marker and civilians no longer follow their former parent's
 				// movement.
 				UnparentCiviiliansAndTarget ();
+				StartCoroutine (CiviliansRescuedAction ());
+				StartCoroutine (RescueComplete ());
 
 			}
 		
