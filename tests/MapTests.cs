@@ -39,7 +39,8 @@ public class MapTests : SceneTest
         PlayerPrefs.SetInt("CurrentLevel", 3);
         OpenMap();
         for (int i = 2; i <= 12; i++) Assert.Equal(i <= 4, GameObject.Find(i.ToString()).GetComponent<Button>().interactable);
-        Assert.Equal(new Vector2(400, -200).ToString(), GameObject.Find("Flare").GetComponent<RectTransform>().anchoredPosition.ToString());
+        Vector2 flare = GameObject.Find("Flare").GetComponent<RectTransform>().anchoredPosition;
+        Assert.Equal((400f, -200f), (flare.x, flare.y));
         Assert.Equal("$900", map.score.text);
         Assert.Equal("4", map.currentLevel.text);
         Assert.Null(GameObject.Find("MissionBG"));

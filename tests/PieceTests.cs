@@ -177,7 +177,6 @@ public class PieceTests : SceneTest
     [Fact]
     public void LoadingAsksForTheInterstitialAndLoadsSceneOne()
     {
-        ADManager.showInterstitial = false;
         Time.timeScale = 0f;
         var loading = Add<Loading>("Loading");
         Host.Frame(0.05f);

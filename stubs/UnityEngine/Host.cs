@@ -37,7 +37,7 @@ namespace UnityEngine
     {
         internal int scene;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
+        internal bool isDone;
     }
 
     public static class Host
@@ -59,7 +59,11 @@ namespace UnityEngine
         /// <summary>A new run of the player: no objects, time at 0, scale 1, the given scene open.</summary>
         public static void Start(string[] buildScenes, int firstScene = 0)
         {
-            foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             routines.Clear();
             invokes.Clear();
@@ -78,6 +82,7 @@ namespace UnityEngine
             Application.openedURL = null;
             Application.quitRequested = false;
             AndroidJavaObject.statics.Clear();
+            ADManager.showInterstitial = false;
             Advertisements.Advertisement.readyVideo = null;
             Heyzap.HZIncentivizedAd.available = false;
             Open(firstScene);

@@ -18,7 +18,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1f, 1f, 1f);
     }
 
@@ -26,8 +25,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider.transform; } }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -51,7 +48,7 @@ namespace UnityEngine
             foreach (BoxCollider box in Colliders())
             {
                 Quaternion inverse = Quaternion.Inverse(box.transform.rotation);
-                Vector3 o = inverse * (origin - box.transform.position) - box.center, d = inverse * direction;
+                Vector3 o = inverse * (origin - box.transform.position), d = inverse * direction;
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
                 for (int axis = 0; axis < 3; axis++)
                 {
@@ -68,7 +65,7 @@ namespace UnityEngine
                 }
                 if (near < 0f || near > far || near > best) continue;
                 best = near;
-                hitInfo = new RaycastHit { collider = box, point = origin + direction * near, distance = near };
+                hitInfo = new RaycastHit { collider = box };
             }
             return hitInfo.collider != null;
         }
@@ -76,7 +73,7 @@ namespace UnityEngine
         static void Bounds(BoxCollider box, out Vector3 min, out Vector3 max)
         {
             Quaternion r = box.transform.rotation;
-            Vector3 c = box.transform.position + r * box.center;
+            Vector3 c = box.transform.position;
             Vector3 ax = r * new Vector3(box.size.x / 2f, 0f, 0f), ay = r * new Vector3(0f, box.size.y / 2f, 0f), az = r * new Vector3(0f, 0f, box.size.z / 2f);
             var half = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
             min = c - half;

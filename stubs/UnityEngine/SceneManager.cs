@@ -5,12 +5,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene { buildIndex = Host.scene, name = Host.scenes[Host.scene] }; }
+        public static Scene GetActiveScene() { return new Scene { buildIndex = Host.scene }; }
         public static void LoadScene(int sceneBuildIndex) { Host.Load(sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Host.LoadAsync(sceneBuildIndex); }
     }
