@@ -222,7 +222,6 @@ namespace UnityEngine
                 }
                 go.transform.Reparent(null);
             }
-            else if (obj is Transform t) DestroyNow(t.gameObject);
             else
             {
                 var c = (Component)obj;
