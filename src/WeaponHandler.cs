@@ -49,7 +49,7 @@ public class WeaponHandler : MonoBehaviour {
             M4.GetComponent<WeaponBehavior>().haveWeapon = true;
 	
 		//adding Pistol to the list of weapon
-		if (PlayerPrefs.GetInt ("Pistol") == 1 && PlayerPrefs.GetInt("Knife") != 1) {
+		if (PlayerPrefs.GetInt ("Pistol") == 1) {
             print("pistol");
             Pistol.GetComponent<WeaponBehavior>().haveWeapon = true;
 		}

@@ -155,8 +155,11 @@ public class LevelTests : SceneTest
         Host.Frame(0.05f);
         Func<GameObject, bool> has = weapon => weapon.GetComponent<WeaponBehavior>().haveWeapon;
         Assert.True(has(handler.Knife) && has(handler.AK47) && has(handler.Garnade));
-        Assert.False(has(handler.Sniper) || has(handler.Shotgun) || has(handler.M4));
+        Assert.False(has(handler.Sniper) || has(handler.Shotgun) || has(handler.M4) || has(handler.Pistol));
         Assert.False(handler.knifePickup.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Knife"));
+        PlayerPrefs.SetInt("Pistol", 1);
+        Host.Frame(0.05f);
+        Assert.True(has(handler.Pistol));
     }
 }
