@@ -329,9 +329,8 @@ public class GunStore : MonoBehaviour
         // Heyzap is fetched here as a fallback for when no Unity Ads video is ready.
         Heyzap.HZIncentivizedAd.Fetch();
 
-        // Unity Ads grants the reward only through HandleShowResult and only for a finished view,
-        // whereas the Heyzap branch adds the 500 coins right after Show is called, whatever the
-        // outcome.
+        // Either ad grants the reward only for a finished view: Unity Ads through HandleShowResult,
+        // Heyzap through its display listener.
         if (Advertisement.IsReady("rewardedVideoZone"))
         {
             var options = new ShowOptions { resultCallback = HandleShowResult };
@@ -339,9 +338,15 @@ public class GunStore : MonoBehaviour
         }
         else if(Heyzap.HZIncentivizedAd.IsAvailable())
         {
+            Heyzap.HZIncentivizedAd.SetDisplayListener((state, tag) =>
+            {
+                if (state == "incentivized_result_complete")
+                {
+                    PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score") + 500);
+                    adCongr.gameObject.SetActive(true);
+                }
+            });
             Heyzap.HZIncentivizedAd.Show();
-            PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score") + 500);
-            adCongr.gameObject.SetActive(true);
             ADManager.HideBanner();
         }
 

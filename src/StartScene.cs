@@ -191,7 +191,7 @@ public class StartScene : MonoBehaviour
     public void GetPistol()
     {
         // As in GunStore.Get500Coins: Heyzap is the fallback when no Unity Ads video is ready, and
-        // its branch gives the pistol right after Show.
+        // its display listener gives the pistol for a finished ad only.
         Heyzap.HZIncentivizedAd.Fetch();
         if (Advertisement.IsReady("rewardedVideoZone"))
         {
@@ -200,8 +200,14 @@ public class StartScene : MonoBehaviour
         }
         else if (Heyzap.HZIncentivizedAd.IsAvailable())
         {
+            Heyzap.HZIncentivizedAd.SetDisplayListener((state, tag) =>
+            {
+                if (state == "incentivized_result_complete")
+                {
+                    HandleShowResult(ShowResult.Finished);
+                }
+            });
             Heyzap.HZIncentivizedAd.Show();
-            HandleShowResult(ShowResult.Finished);
         }
         else
         {

@@ -79,9 +79,8 @@ public class level_manager : MonoBehaviour
     // shows the rewarded ad.. Unity Ads first, heyzap otherwise
     public void Continue()
     {
-        // The Heyzap ad is fetched before Unity Ads is checked. Unity Ads rewards only in
-        // HandleShowResult, while the Heyzap path revives right after Show without waiting for any
-        // result.
+        // The Heyzap ad is fetched before Unity Ads is checked. Either ad revives only when watched
+        // to the end: Unity Ads in HandleShowResult, Heyzap in its display listener.
         Heyzap.HZIncentivizedAd.Fetch();            
         if (Advertisement.IsReady("rewardedVideoZone"))
         {
@@ -90,18 +89,24 @@ public class level_manager : MonoBehaviour
         }
         else if (Heyzap.HZIncentivizedAd.IsAvailable())
         {
+            Heyzap.HZIncentivizedAd.SetDisplayListener((state, tag) =>
+            {
+                if (state == "incentivized_result_complete")
+                {
+                    fps.hitPoints = 100f;
+                    control_game2 ();
+                    Time.timeScale = 1.0f;
+                    gameMenu.SetActive (false);
+                    player.gameObject.SetActive (true);
+                    fps_controler.gameObject.SetActive (true);
+                    failed_text.SetActive (false);
+                    level_scen.SetActive (false);
+                    counter = 0;
+                    ADManager.HideNativeBanner ("Large");
+                    PlayerPrefs.SetInt ("Continue", 1);     // continue button disable
+                }
+            });
             Heyzap.HZIncentivizedAd.Show();
-            fps.hitPoints = 100f;
-            control_game2 ();
-            Time.timeScale = 1.0f;
-            gameMenu.SetActive (false);
-            player.gameObject.SetActive (true);
-            fps_controler.gameObject.SetActive (true);
-            failed_text.SetActive (false);
-            level_scen.SetActive (false);
-            counter = 0;
-            ADManager.HideNativeBanner ("Large");
-            PlayerPrefs.SetInt ("Continue", 1);     // continue button disable
         }
 
         /*

@@ -1,6 +1,6 @@
 // Stand-ins for the ad services (the ADManager plug-in, Unity Ads and Heyzap). No ad is shown
 // here: ADManager's calls do nothing, no video is ready and no Heyzap ad is available unless a
-// test says so, and Show hands the callback the result that the test chose.
+// test says so, and Show hands the callback or the display listener the result that the test chose.
 using System;
 
 public static class ADManager
@@ -53,11 +53,19 @@ namespace Heyzap
 {
     public static class HZIncentivizedAd
     {
-        /// <summary>Set by a test only.</summary>
-        public static bool available;
+        public delegate void AdDisplayListener(string state, string tag);
+
+        /// <summary>Set by a test only: whether an ad is ready, and whether the viewer watches it to the end.</summary>
+        public static bool available, watched;
+        internal static AdDisplayListener listener;
 
         public static void Fetch() { }
         public static bool IsAvailable() { return available; }
-        public static void Show() { }
+        public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
+
+        public static void Show()
+        {
+            if (listener != null) listener(watched ? "incentivized_result_complete" : "incentivized_result_incomplete", "default");
+        }
     }
 }

@@ -262,6 +262,9 @@ public class MenuTests : SceneTest
         OpenMenu();
         Heyzap.HZIncentivizedAd.available = true;
         menu.GetPistol();
+        Assert.Equal(0, PlayerPrefs.GetInt("Pistol"));
+        Heyzap.HZIncentivizedAd.watched = true;
+        menu.GetPistol();
         Assert.Equal(1, PlayerPrefs.GetInt("Pistol"));
         Assert.True(menu.congraPanel.activeSelf);
     }

@@ -170,6 +170,9 @@ public class OldVersionTests : SceneTest
         Assert.True(level.gameMenu.activeSelf && level.continueGame.activeSelf && level.failed_text.activeSelf);
         Assert.False(level.fps_controler.activeSelf);
 
+        Heyzap.HZIncentivizedAd.available = true;
+        level.Continue();
+        Assert.True(level.gameMenu.activeSelf);
         Advertisement.readyVideo = ShowResult.Finished;
         level.Continue();
         Assert.Equal(100f, level.player.GetComponent<FPSPlayer>().hitPoints);

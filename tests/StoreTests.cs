@@ -180,6 +180,9 @@ public class StoreTests : SceneTest
         Advertisement.readyVideo = null;
         Heyzap.HZIncentivizedAd.available = true;
         store.Get500Coins();
+        Assert.Equal(600, PlayerPrefs.GetInt("Score"));
+        Heyzap.HZIncentivizedAd.watched = true;
+        store.Get500Coins();
         Assert.Equal(1100, PlayerPrefs.GetInt("Score"));
         store.MoreGames();
         Assert.EndsWith("developer?id=Example+Studio", Application.openedURL);

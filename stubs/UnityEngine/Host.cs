@@ -84,7 +84,8 @@ namespace UnityEngine
             AndroidJavaObject.statics.Clear();
             ADManager.showInterstitial = false;
             Advertisements.Advertisement.readyVideo = null;
-            Heyzap.HZIncentivizedAd.available = false;
+            Heyzap.HZIncentivizedAd.available = Heyzap.HZIncentivizedAd.watched = false;
+            Heyzap.HZIncentivizedAd.listener = null;
             Open(firstScene);
         }
 
