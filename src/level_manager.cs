@@ -387,8 +387,8 @@ public class level_manager : MonoBehaviour
             print(status);
             TEXT_fail.SetActive(false);     //disable failed text
             
-            //play next level .. jump for next array level (0, 1.. etc) we count from 0.
-            level++;
+            //play next level .. jump for next array level (0, 1.. etc) we count from 0. After the last level, back to level 1.
+            level = level % level_array.Length + 1;
 
             //set in playerprefs it is used in level_select, for finished level , disable object on mission select scene so that player can choose
             //another levels and shop (below)

@@ -159,6 +159,15 @@ public class OldVersionTests : SceneTest
         Assert.True(level.level_array[1].activeSelf && level.ss.activeSelf);
         Assert.False(level.fps_controler.activeSelf || level.TEXT_fail.activeSelf || level.rd.enabled || level.playerCameraScript.enabled);
         Assert.Equal(1180f, level.main_panel.anchoredPosition.x);
+
+        PlayerPrefs.SetInt("game_level", 8);
+        level = OpenOldLevel();
+        triger_enter.resc_game = true;
+        Obj("Enemy", level.level_array[0], "Flesh");
+        Object.Destroy(GameObject.FindGameObjectWithTag("Flesh"));
+        Play(1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("game_level"));
+        Assert.True(level.level_array[0].activeSelf);
     }
 
     [Fact]
