@@ -49,7 +49,9 @@ public class Shot_on_Player : MonoBehaviour {
                         // Give the Velocity to rigidbody of prefab so, we can see projectile move
                         Projectile.GetComponent<Rigidbody>().velocity = transform.TransformDirection(new Vector3(0, 0, speed));
                         ///Damage to Player
-                        hit.collider.gameObject.GetComponent<FPSPlayer>().ApplyDamage(damage_player);
+                        FPSPlayer fpsPlayer = hit.collider.gameObject.GetComponent<FPSPlayer>();
+                        if (fpsPlayer != null)
+                            fpsPlayer.ApplyDamage(damage_player);
                     }
                     // The timer resets to nextFire only when the ray hits something. After a miss
                     // it stays at or below zero, so a shot is tried again the next frame.

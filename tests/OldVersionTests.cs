@@ -278,6 +278,14 @@ public class OldVersionTests : SceneTest
         Assert.True(foe);
         Play(0.2f);
         Assert.False(foe);
+
+        // A collider tagged Player with no FPSPlayer takes the shot but no damage, once a second.
+        GameObject decoy = Obj("Decoy", null, "Player");
+        decoy.AddComponent<BoxCollider>().transform.position = new Vector3(0f, 0f, -10f);
+        var turret = Add<Shot_on_Player>("Turret");
+        (turret.target, turret.projectile, turret.nextFire, turret.shoot) = (decoy.transform, Add<Rigidbody>("Shell").gameObject, 1f, true);
+        Play(1.5f);
+        Assert.Single(System.Array.FindAll(Object.FindObjectsOfType<Rigidbody>(), r => r.name == "Shell(Clone)"));
     }
 
     [Fact]
