@@ -42,7 +42,7 @@ public class moving_enemy : MonoBehaviour {
             // single step after a 2-second delay.
             StartCoroutine(move_method());
         }
-        else if(target_back=true)
+        else if(target_back==true)
         {
             this.GetComponent<Animation>().Stop("Pointing_standing");
 

@@ -300,6 +300,13 @@ public class OldVersionTests : SceneTest
         Play(1f);
         Assert.InRange(walker.transform.position.z, 1.5f, 2.5f);
         Assert.True(walker.GetComponent<Animation>().isPlaying);
+
+        var guard = Add<moving_enemy>("Guard");
+        guard.gameObject.AddComponent<Animation>();
+        (guard.speed, guard.target_one, guard.target_two, guard.target_three) = (2f, Obj("Post").transform, Obj("Door").transform, Obj("Exit").transform);
+        guard.target_three.position = new Vector3(5f, 0f, 0f);
+        Play(3f);
+        Assert.Equal(Vector3.zero, guard.transform.position);
     }
 
     [Fact]
