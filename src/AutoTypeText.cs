@@ -21,11 +21,11 @@ public class AutoTypeText : MonoBehaviour {
 
     public void OnDisable()
     {
-            GetComponent<Text>().text = string.Empty;    
+            GetComponent<Text>().text = word;    
     }
     IEnumerator TypeText()
     {
-        if (music = true)
+        if (music == true)
         {
             foreach (char letter in word.ToCharArray())
             {

@@ -95,7 +95,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void TextIsRetypedOnEachEnableAndClearedOnDisable()
+    public void TextIsRetypedOnEachEnable()
     {
         Text text = Add<Text>("Message");
         text.text = "GO ON";
@@ -107,12 +107,10 @@ public class PieceTests : SceneTest
         Play(1f);
         Assert.Equal("GO ON", text.text);
         text.gameObject.SetActive(false);
-        Assert.Equal("", text.text);
-        text.text = "RUN";
         text.gameObject.SetActive(true);
-        Assert.Equal("R", text.text);
+        Assert.Equal("G", text.text);
         Play(1f);
-        Assert.Equal("RUN", text.text);
+        Assert.Equal("GO ON", text.text);
     }
 
     [Fact]
