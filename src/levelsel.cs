@@ -8,10 +8,10 @@ public class levelsel : MonoBehaviour
 	public bool ExitGame; //if true name the button Exit game!
 	public string LevelName;
 	/// <summary>
-	/// Screen size is captured once, when the component is created.
+	/// Screen size is captured once, when the component starts.
 	/// </summary>
-	private float w = Screen.width;
-	private float h = Screen.height;
+	private float w;
+	private float h;
     private GameObject level2;
     private GameObject level3;
     private GameObject level4;
@@ -38,6 +38,8 @@ public class levelsel : MonoBehaviour
 
     void Start()
     {
+        w = Screen.width;
+        h = Screen.height;
         ADManager.HideNativeBanner("Large");
 
         adCounter = 0;
