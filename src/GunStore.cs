@@ -342,8 +342,7 @@ public class GunStore : MonoBehaviour
             {
                 if (state == "incentivized_result_complete")
                 {
-                    PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score") + 500);
-                    adCongr.gameObject.SetActive(true);
+                    HandleShowResult(ShowResult.Finished);
                 }
             });
             Heyzap.HZIncentivizedAd.Show();

@@ -93,17 +93,7 @@ public class level_manager : MonoBehaviour
             {
                 if (state == "incentivized_result_complete")
                 {
-                    fps.hitPoints = 100f;
-                    control_game2 ();
-                    Time.timeScale = 1.0f;
-                    gameMenu.SetActive (false);
-                    player.gameObject.SetActive (true);
-                    fps_controler.gameObject.SetActive (true);
-                    failed_text.SetActive (false);
-                    level_scen.SetActive (false);
-                    counter = 0;
-                    ADManager.HideNativeBanner ("Large");
-                    PlayerPrefs.SetInt ("Continue", 1);     // continue button disable
+                    HandleShowResult(ShowResult.Finished);
                 }
             });
             Heyzap.HZIncentivizedAd.Show();
