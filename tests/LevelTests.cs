@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 17 to 21: a level, scene 4, through GameController and WeaponHandler.</summary>
+/// <summary>A level, scene 4, through GameController and WeaponHandler.</summary>
 public class LevelTests : SceneTest
 {
     readonly Dictionary<string, GameObject> panels = new Dictionary<string, GameObject>();

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 14 to 16: the mission map, scene 3, through LevelController.</summary>
+/// <summary>The mission map, scene 3, through LevelController.</summary>
 public class MapTests : SceneTest
 {
     LevelController map;

@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 8: the main menu, scene 0, through StartScene.</summary>
+/// <summary>The main menu, scene 0, through StartScene.</summary>
 public class MenuTests : SceneTest
 {
     AudioSource sound;

@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 29 to 36: the older version's classes, played against its own build list.</summary>
+/// <summary>The older version's classes, played against its own build list.</summary>
 public class OldVersionTests : SceneTest
 {
     static readonly string[] Old = { "splash", "menu", "levels", "scene1", "scene_level" };

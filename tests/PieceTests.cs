@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-/// <summary>Jobs 22 to 28: the level's parts and the helpers that several scenes use.</summary>
+/// <summary>The level's parts and the helpers that several scenes use.</summary>
 public class PieceTests : SceneTest
 {
     [Fact]

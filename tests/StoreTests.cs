@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 9, environment select (scene 1), and jobs 10 to 13, the store (scene 2).</summary>
+/// <summary>Environment select (scene 1) and the store (scene 2).</summary>
 public class StoreTests : SceneTest
 {
     static readonly Color32 Chosen = new Color32(255, 232, 135, 255), Orange = new Color32(188, 120, 0, 255), White = new Color32(255, 255, 255, 255);
