@@ -55,7 +55,7 @@ public class controller_puse : MonoBehaviour {
 
         ADManager.Paused();
         ADManager.ShowNativeBanner_Large (300, 300, 7, "Large");
-		StartCoroutine (my_method());
+		StartCoroutine (FreezeTimeAfterDelay());
         GetComponent<pause_menu>().enabled = true;
         PausePanel.SetActive(true);
     }
@@ -64,7 +64,7 @@ public class controller_puse : MonoBehaviour {
     /// WaitForSeconds runs on scaled time. This wait has to finish before timeScale reaches 0,
     /// which is why the freeze is the last step.
     /// </summary>
-    IEnumerator my_method()
+    IEnumerator FreezeTimeAfterDelay()
 	{
 		yield return new WaitForSeconds (1f);
 		Time.timeScale = 0;

@@ -74,7 +74,7 @@ public class enemy : MonoBehaviour
 
         //check case - if Health is bellow 0, enemy dies.
         //play animation death_anim, and also turn of enemy box collider. this is needed for player to move at this place.
-        //start Coroutine my_method, that destroys this enemy.
+        //start Coroutine DestroyAfterDelay, that destroys this enemy.
 		if (Health <= 0)
 		{
             GetComponent<Animation>().Play(death_anim);
@@ -83,12 +83,12 @@ public class enemy : MonoBehaviour
             // The collider is off so the player can walk through, but the object keeps its "Flesh"
             // tag, so enemy counters include it until Destroy runs.
             GetComponent<BoxCollider>().enabled = false;
-            StartCoroutine(my_method());
+            StartCoroutine(DestroyAfterDelay());
         }
 	}
 
     //destroy this enemy after 4s.
-    IEnumerator my_method()
+    IEnumerator DestroyAfterDelay()
     {
         yield return new WaitForSeconds(4f);
         Destroy(gameObject);

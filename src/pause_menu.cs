@@ -81,16 +81,16 @@ public class pause_menu : MonoBehaviour {
         Time.timeScale = 1;
 		pause_panel.SetActive(false);
 		SetObjects (true);
-        StartCoroutine(my_method());
-        // Disabling this component does not stop my_method, because coroutines keep running on a
-        // disabled MonoBehaviour.
+        StartCoroutine(HidePausePanelAfterDelay());
+        // Disabling this component does not stop HidePausePanelAfterDelay, because coroutines keep
+        // running on a disabled MonoBehaviour.
         GetComponent<pause_menu>().enabled = false;
         Debug.Log("Resume");
         print(Time.timeScale);
 	
  	    }
 	
-    IEnumerator my_method()
+    IEnumerator HidePausePanelAfterDelay()
     {
         yield return new WaitForSeconds(1);
 
