@@ -10,8 +10,8 @@ public class MoveAround : MonoBehaviour {
     public Transform target_one;
     public Transform target_two;
     public float speed;
-    private bool target;
-    private bool target2;
+    private bool reachedTargetOne;
+    private bool reachedTargetTwo;
     private float distance;
 
     // Use this for initialization
@@ -21,7 +21,7 @@ public class MoveAround : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (!target && !target2)
+        if (!reachedTargetOne && !reachedTargetTwo)
         {
             distance = Vector3.Distance(transform.position, target_one.position);
             // Being within 1 unit counts as arrival, so the object stops short of the exact point.
@@ -32,10 +32,10 @@ public class MoveAround : MonoBehaviour {
                 transform.position = Vector3.MoveTowards(transform.position,target_one.position,step);
                 transform.LookAt(target_one);
             }
-            else target = true;
+            else reachedTargetOne = true;
         }else
         {
-            if (target && !target2)
+            if (reachedTargetOne && !reachedTargetTwo)
             {
                 distance = Vector3.Distance(transform.position, target_two.position);
                 if (distance > 1)
@@ -46,15 +46,15 @@ public class MoveAround : MonoBehaviour {
                 }
                 else
                 {
-                    target = true;
-                    target2 = true;
+                    reachedTargetOne = true;
+                    reachedTargetTwo = true;
                 }
             }else
             {
                 // With both flags set, this frame only clears them; movement back toward
                 // target_one starts next frame.
-                target = false;
-                target2 = false;
+                reachedTargetOne = false;
+                reachedTargetTwo = false;
             }
         }
     }

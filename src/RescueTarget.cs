@@ -132,9 +132,9 @@ public class RescueTarget : MonoBehaviour {
 	void MoveTowardsPlayer()
 	{
 		// Stopping depends on the first civilian only, so the list must not be empty while moving.
-		float distnaceToTarget2 = Vector3.Distance(target.position, civilians [0].transform.position);
+		float firstCivilianDistance = Vector3.Distance(target.position, civilians [0].transform.position);
 
-		if(distnaceToTarget2 <=3.0f)
+		if(firstCivilianDistance <=3.0f)
 		{
 			willMoveTowards = false;
 			SetAnimators (0.0F);

@@ -2,16 +2,16 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 public class RotateWings : MonoBehaviour {
-	Transform thisGameObject;
+	Transform thisTransform;
 	// Use this for initialization
 	void Start () {
-		thisGameObject = GetComponent<Transform> ();
+		thisTransform = GetComponent<Transform> ();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// Spins 500 degrees per second about the local Y axis, so the speed does not depend on
 		// frame rate.
-		thisGameObject.transform.Rotate (new Vector3(0f, 500f * Time.deltaTime, 0f));
+		thisTransform.Rotate (new Vector3(0f, 500f * Time.deltaTime, 0f));
 	}
 }
