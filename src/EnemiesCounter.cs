@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Both Unity callbacks are empty, so this component has no effect.
+/// Marks an enemy: GameController counts these components, and the level is cleared once none is
+/// left. Both Unity callbacks are empty.
 /// </summary>
 public class EnemiesCounter : MonoBehaviour {
 
